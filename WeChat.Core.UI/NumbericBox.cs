@@ -15,7 +15,7 @@ namespace quaravel.WeChat.Core.UI
 
         protected override void OnTextChanged(TextChangedEventArgs e)
         {
-            if (!int.TryParse(Text, out int value))
+            if (!int.TryParse(Text, out _))
             {
                 Text = "0";
                 return;

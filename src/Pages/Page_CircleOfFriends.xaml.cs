@@ -170,7 +170,7 @@ namespace quaravel.WeChat.Pages
             {
                 if (CircleOfFriendsService.isRun == false)
                 {
-                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否删除选中昵称") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否删除选中评论") == MessageBoxResult.Yes)
                     {
                         List<GUIDstring> needRemove = new List<GUIDstring>(Comments.SelectedItems.Cast<GUIDstring>());
                         foreach (var item in needRemove)
@@ -185,7 +185,7 @@ namespace quaravel.WeChat.Pages
             {
                 if (CircleOfFriendsService.isRun == false)
                 {
-                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否清空所有昵称") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否清空所有评论") == MessageBoxResult.Yes)
                     {
                         CircleOfFriendsService.CommentList.Clear();
                         RefAllList();
