@@ -45,6 +45,16 @@ namespace quaravel.WeChat.Pages
             RefAllList();
 
             CircleOfFriendsService.RunStatusChange += CircleOfFriendsService_RunStatusChange;
+            // The static event would hold the page for good, so the page lets go of it while it is
+            // not shown, and on each load takes it again and shows the current run status, which
+            // may have changed meanwhile or before the page was made.
+            Loaded += (sender, e) =>
+            {
+                CircleOfFriendsService.RunStatusChange -= CircleOfFriendsService_RunStatusChange;
+                CircleOfFriendsService.RunStatusChange += CircleOfFriendsService_RunStatusChange;
+                CircleOfFriendsService_RunStatusChange(CircleOfFriendsService.isRun);
+            };
+            Unloaded += (sender, e) => { CircleOfFriendsService.RunStatusChange -= CircleOfFriendsService_RunStatusChange; };
         }
 
         ~Page_CircleOfFriends()
@@ -195,9 +205,10 @@ namespace quaravel.WeChat.Pages
             // Stores the enum wrapped by the chosen item, not its display text.
             SelectMod_Comments.SelectionChanged += (sender, e) => { CircleOfFriendsService.OtherConfig.CommentSelectMod = ((SelectedItemBindEnum<EnumerationSelectMod>)SelectMod_Comments.SelectedItem).SelectedEnum; };
             // The config is updated on every text change, so each keystroke in the box writes a
-            // new value at once.
-            Interval_Min.TextChanged += (sender, e) => { CircleOfFriendsService.OtherConfig.IntervalMin = int.Parse(Interval_Min.Text); };
-            Interval_Max.TextChanged += (sender, e) => { CircleOfFriendsService.OtherConfig.IntervalMax = int.Parse(Interval_Max.Text); };
+            // new value at once. Text that is not a whole number, such as an emptied box, leaves
+            // the stored value unchanged; the three boxes below work the same way.
+            Interval_Min.TextChanged += (sender, e) => { if (int.TryParse(Interval_Min.Text, out int min)) CircleOfFriendsService.OtherConfig.IntervalMin = min; };
+            Interval_Max.TextChanged += (sender, e) => { if (int.TryParse(Interval_Max.Text, out int max)) CircleOfFriendsService.OtherConfig.IntervalMax = max; };
 
             SendRegion_All.Click += (sender, e) =>
             {
@@ -206,12 +217,12 @@ namespace quaravel.WeChat.Pages
                 CircleOfFriendsService.OtherConfig.SendRegion = SendRegion_All.IsChecked.Value ? EnumerationSendRegion.All : EnumerationSendRegion.InTimeOut;
                 SendNumbers.IsEnabled = CircleOfFriendsService.OtherConfig.SendRegion != EnumerationSendRegion.All;
             };
-            SendNumbers.TextChanged += (sender, e) => { CircleOfFriendsService.OtherConfig.SendNumbers = int.Parse(SendNumbers.Text); };
+            SendNumbers.TextChanged += (sender, e) => { if (int.TryParse(SendNumbers.Text, out int numbers)) CircleOfFriendsService.OtherConfig.SendNumbers = numbers; };
 
             Praise.Click += (sender, e) => { CircleOfFriendsService.OtherConfig.Praise = Praise.IsChecked.Value; };
             Review.Click += (sender, e) => { CircleOfFriendsService.OtherConfig.Review = Review.IsChecked.Value; };
-            Operating_Interval_Min.TextChanged += (sender, e) => { CircleOfFriendsService.OtherConfig.OperatingIntervalMin = int.Parse(Operating_Interval_Min.Text); };
-            Operating_Interval_Max.TextChanged += (sender, e) => { CircleOfFriendsService.OtherConfig.OperatingIntervalMax = int.Parse(Operating_Interval_Max.Text); };
+            Operating_Interval_Min.TextChanged += (sender, e) => { if (int.TryParse(Operating_Interval_Min.Text, out int min)) CircleOfFriendsService.OtherConfig.OperatingIntervalMin = min; };
+            Operating_Interval_Max.TextChanged += (sender, e) => { if (int.TryParse(Operating_Interval_Max.Text, out int max)) CircleOfFriendsService.OtherConfig.OperatingIntervalMax = max; };
 
             Start.Click += (sender, e) =>
             {

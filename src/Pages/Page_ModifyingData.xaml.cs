@@ -33,8 +33,17 @@ namespace quaravel.WeChat.Pages
             InitControlsEvents();
             RefAllList();
             // The service event is static, so the handler runs whenever the service reports a
-            // change in run status.
+            // change in run status. The event would hold the page for good, so the page lets go of
+            // it while it is not shown, and on each load takes it again and shows the current run
+            // status, which may have changed meanwhile or before the page was made.
             ModifyingDataService.RunStatusChange += ModifyingDataService_RunStatusChange;
+            Loaded += delegate
+            {
+                ModifyingDataService.RunStatusChange -= ModifyingDataService_RunStatusChange;
+                ModifyingDataService.RunStatusChange += ModifyingDataService_RunStatusChange;
+                ModifyingDataService_RunStatusChange(ModifyingDataService.isRun);
+            };
+            Unloaded += delegate { ModifyingDataService.RunStatusChange -= ModifyingDataService_RunStatusChange; };
         }
 
         ~Page_ModifyingData()
@@ -262,9 +271,9 @@ namespace quaravel.WeChat.Pages
             #region 开始 | Stop
             Start.Click += delegate
             {
-                // The button's label decides the action. The label reads "开始" only when the last
-                // run status received was false, or at first load, so a click starts the run; any
-                // other label stops it.
+                // The button's label decides the action. The label reads "开始" only when the run
+                // status last received, or found when the page loaded, was false, so a click starts
+                // the run; any other label stops it.
                 if (Start.Content != null && Start.Content.ToString() == "开始")
                     ModifyingDataService.Start();
                 else

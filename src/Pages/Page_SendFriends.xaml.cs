@@ -60,6 +60,25 @@ namespace quaravel.WeChat.Pages
             // or unlocks the same controls.
             SendFriendsBusinessCardService.RunStatusChange += SendFriendsService_RunStatusChange;
             SendFriendsCollectionService.RunStatusChange += SendFriendsService_RunStatusChange;
+            // The static events would hold the page for good, so the page lets go of them while it
+            // is not shown, and on each load takes them again and shows the current run status,
+            // which may have changed meanwhile or before the page was made.
+            this.Loaded += ((sender, e) =>
+            {
+                SendFriendsMessageService.RunStatusChange -= SendFriendsService_RunStatusChange;
+                SendFriendsBusinessCardService.RunStatusChange -= SendFriendsService_RunStatusChange;
+                SendFriendsCollectionService.RunStatusChange -= SendFriendsService_RunStatusChange;
+                SendFriendsMessageService.RunStatusChange += SendFriendsService_RunStatusChange;
+                SendFriendsBusinessCardService.RunStatusChange += SendFriendsService_RunStatusChange;
+                SendFriendsCollectionService.RunStatusChange += SendFriendsService_RunStatusChange;
+                SendFriendsService_RunStatusChange(SendFriendsService.isRun);
+            });
+            this.Unloaded += ((sender, e) =>
+            {
+                SendFriendsMessageService.RunStatusChange -= SendFriendsService_RunStatusChange;
+                SendFriendsBusinessCardService.RunStatusChange -= SendFriendsService_RunStatusChange;
+                SendFriendsCollectionService.RunStatusChange -= SendFriendsService_RunStatusChange;
+            });
         }
 
         /// <summary>

@@ -19,6 +19,13 @@ namespace quaravel.WeChat.Pages
             InitControls();
             InitControlsEvents();
             SendFriendsBusinessCardService.RunStatusChange += SendFriendsBusinessCardService_RunStatusChange;
+            Loaded += delegate
+            {
+                SendFriendsBusinessCardService.RunStatusChange -= SendFriendsBusinessCardService_RunStatusChange;
+                SendFriendsBusinessCardService.RunStatusChange += SendFriendsBusinessCardService_RunStatusChange;
+                SendFriendsBusinessCardService_RunStatusChange(SendFriendsBusinessCardService.isRun);
+            };
+            Unloaded += delegate { SendFriendsBusinessCardService.RunStatusChange -= SendFriendsBusinessCardService_RunStatusChange; };
         }
 
         ~Page_SendFriends_BusinessCard()
@@ -36,8 +43,8 @@ namespace quaravel.WeChat.Pages
         private void InitControlsEvents()
         {
             WeChatID.TextChanged += delegate { SendFriendsBusinessCardService.OtherConfig.WeChatID = WeChatID.Text; };
-            Interval_Min.TextChanged += delegate { SendFriendsBusinessCardService.OtherConfig.IntervalMin = int.Parse(Interval_Min.Text); };
-            Interval_Max.TextChanged += delegate { SendFriendsBusinessCardService.OtherConfig.IntervalMax = int.Parse(Interval_Max.Text); };
+            Interval_Min.TextChanged += delegate { if (int.TryParse(Interval_Min.Text, out int min)) SendFriendsBusinessCardService.OtherConfig.IntervalMin = min; };
+            Interval_Max.TextChanged += delegate { if (int.TryParse(Interval_Max.Text, out int max)) SendFriendsBusinessCardService.OtherConfig.IntervalMax = max; };
             Start.Click += delegate
             {
                 if (Start.Content != null && Start.Content.ToString() == "开始")

@@ -19,6 +19,13 @@ namespace quaravel.WeChat.Pages
             InitControls();
             InitControlsEvents();
             SendFriendsCollectionService.RunStatusChange += SendFriendsCollectionService_RunStatusChange;
+            Loaded += delegate
+            {
+                SendFriendsCollectionService.RunStatusChange -= SendFriendsCollectionService_RunStatusChange;
+                SendFriendsCollectionService.RunStatusChange += SendFriendsCollectionService_RunStatusChange;
+                SendFriendsCollectionService_RunStatusChange(SendFriendsCollectionService.isRun);
+            };
+            Unloaded += delegate { SendFriendsCollectionService.RunStatusChange -= SendFriendsCollectionService_RunStatusChange; };
         }
 
         ~Page_SendFriends_Collection()
@@ -35,9 +42,9 @@ namespace quaravel.WeChat.Pages
 
         private void InitControlsEvents()
         {
-            CollectionNumber.TextChanged += delegate { SendFriendsCollectionService.OtherConfig.CollectionNumber = int.Parse(CollectionNumber.Text); };
-            Interval_Min.TextChanged += delegate { SendFriendsCollectionService.OtherConfig.IntervalMin = int.Parse(Interval_Min.Text); };
-            Interval_Max.TextChanged += delegate { SendFriendsCollectionService.OtherConfig.IntervalMax = int.Parse(Interval_Max.Text); };
+            CollectionNumber.TextChanged += delegate { if (int.TryParse(CollectionNumber.Text, out int number)) SendFriendsCollectionService.OtherConfig.CollectionNumber = number; };
+            Interval_Min.TextChanged += delegate { if (int.TryParse(Interval_Min.Text, out int min)) SendFriendsCollectionService.OtherConfig.IntervalMin = min; };
+            Interval_Max.TextChanged += delegate { if (int.TryParse(Interval_Max.Text, out int max)) SendFriendsCollectionService.OtherConfig.IntervalMax = max; };
             Start.Click += delegate
             {
                 if (Start.Content != null && Start.Content.ToString() == "开始")

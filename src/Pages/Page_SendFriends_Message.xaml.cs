@@ -19,6 +19,13 @@ namespace quaravel.WeChat.Pages
             InitControls();
             InitControlsEvents();
             SendFriendsMessageService.RunStatusChange += SendFriendsMessageService_RunStatusChange;
+            Loaded += delegate
+            {
+                SendFriendsMessageService.RunStatusChange -= SendFriendsMessageService_RunStatusChange;
+                SendFriendsMessageService.RunStatusChange += SendFriendsMessageService_RunStatusChange;
+                SendFriendsMessageService_RunStatusChange(SendFriendsMessageService.isRun);
+            };
+            Unloaded += delegate { SendFriendsMessageService.RunStatusChange -= SendFriendsMessageService_RunStatusChange; };
         }
 
         ~Page_SendFriends_Message()
@@ -36,8 +43,8 @@ namespace quaravel.WeChat.Pages
         private void InitControlsEvents()
         {
             Message.TextChanged += delegate { SendFriendsMessageService.OtherConfig.Message = Message.Text; };
-            Interval_Min.TextChanged += delegate { SendFriendsMessageService.OtherConfig.IntervalMin = int.Parse(Interval_Min.Text); };
-            Interval_Max.TextChanged += delegate { SendFriendsMessageService.OtherConfig.IntervalMax = int.Parse(Interval_Max.Text); };
+            Interval_Min.TextChanged += delegate { if (int.TryParse(Interval_Min.Text, out int min)) SendFriendsMessageService.OtherConfig.IntervalMin = min; };
+            Interval_Max.TextChanged += delegate { if (int.TryParse(Interval_Max.Text, out int max)) SendFriendsMessageService.OtherConfig.IntervalMax = max; };
             Start.Click += delegate
             {
                 if (Start.Content != null && Start.Content.ToString() == "开始")
