@@ -4,14 +4,12 @@ using System.Windows;
 namespace quaravel.WeChat.Core.UI
 {
     /// <summary>
-    /// 提示框类型：Type0 为通知（确定）；Prompt、确定和取消、YesNo 是同一种是否询问
+    /// 提示框类型：OK 为通知（确定），YesNo 为是否询问
     /// </summary>
     public enum MsgBoxType
     {
-        Type0,
-        Prompt,
-        确定和取消 = Prompt,
-        YesNo = Prompt,
+        OK,
+        YesNo,
     }
 
     public static class MsgBox
@@ -21,7 +19,7 @@ namespace quaravel.WeChat.Core.UI
         /// </summary>
         public static MessageBoxResult Show(MsgBoxType type, Window owner, string text)
         {
-            MessageBoxButton button = type == MsgBoxType.Type0 ? MessageBoxButton.OK : MessageBoxButton.YesNo;
+            MessageBoxButton button = type == MsgBoxType.OK ? MessageBoxButton.OK : MessageBoxButton.YesNo;
             string caption = PublicVariablesService.OEM.GetStr("maintitle");
             return owner == null ? MessageBox.Show(text, caption, button) : MessageBox.Show(owner, text, caption, button);
         }

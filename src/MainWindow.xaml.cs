@@ -164,12 +164,12 @@ namespace quaravel.WeChat
             {
                 // Init runs on the UI thread, so the window stops responding until it returns;
                 // this notice is shown first for that reason.
-                MsgBox.Show(MsgBoxType.Type0,this, "初始化虚拟机期间软件界面可能会出现假死的情况。这属于正常情况，耐心等待恢复即可。");
+                MsgBox.Show(MsgBoxType.OK,this, "初始化虚拟机期间软件界面可能会出现假死的情况。这属于正常情况，耐心等待恢复即可。");
                 // The completion notice appears only when Init returns true; on false nothing
                 // further is shown.
                 if (BlueStacksService.Init())
                 {
-                    MsgBox.Show(MsgBoxType.Type0,this, "初始化虚拟机完成。");
+                    MsgBox.Show(MsgBoxType.OK,this, "初始化虚拟机完成。");
                 }
             });
 

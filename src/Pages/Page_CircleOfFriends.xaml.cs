@@ -132,7 +132,7 @@ namespace quaravel.WeChat.Pages
             {
                 if (CircleOfFriendsService.isRun == false)
                 {
-                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否删除选中账号") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除选中账号") == MessageBoxResult.Yes)
                     {
                         // Copies the selection first, because removing items and then rebinding in
                         // RefAllList changes what SelectedItems would return.
@@ -149,7 +149,7 @@ namespace quaravel.WeChat.Pages
             {
                 if (CircleOfFriendsService.isRun == false)
                 {
-                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否删除所有账号") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除所有账号") == MessageBoxResult.Yes)
                     {
                         CircleOfFriendsService.AccountList.Clear();
                         RefAllList();
@@ -180,7 +180,7 @@ namespace quaravel.WeChat.Pages
             {
                 if (CircleOfFriendsService.isRun == false)
                 {
-                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否删除选中评论") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除选中评论") == MessageBoxResult.Yes)
                     {
                         List<GUIDstring> needRemove = new List<GUIDstring>(Comments.SelectedItems.Cast<GUIDstring>());
                         foreach (var item in needRemove)
@@ -195,7 +195,7 @@ namespace quaravel.WeChat.Pages
             {
                 if (CircleOfFriendsService.isRun == false)
                 {
-                    if (MsgBox.Show(MsgBoxType.Prompt, OwnerWindow, "是否清空所有评论") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否清空所有评论") == MessageBoxResult.Yes)
                     {
                         CircleOfFriendsService.CommentList.Clear();
                         RefAllList();

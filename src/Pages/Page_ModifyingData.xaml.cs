@@ -133,7 +133,7 @@ namespace quaravel.WeChat.Pages
             Remove_Accounts.Click += delegate
             {
                 if (!ModifyingDataService.isRun)
-                    if (MsgBox.Show(MsgBoxType.确定和取消, OwnerWindow, "是否删除选中账号") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除选中账号") == MessageBoxResult.Yes)
                     {
                         // Copies the selection first, so that the removals do not run while the
                         // selected items are being enumerated.
@@ -146,7 +146,7 @@ namespace quaravel.WeChat.Pages
             Clear_Accounts.Click += delegate
             {
                 if (!ModifyingDataService.isRun)
-                    if (MsgBox.Show(MsgBoxType.确定和取消, OwnerWindow, "是否删除所有账号") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除所有账号") == MessageBoxResult.Yes)
                     {
                         ModifyingDataService.AccountList.Clear();
                         RefAllList();
@@ -176,7 +176,7 @@ namespace quaravel.WeChat.Pages
             Remove_Nick.Click += delegate
             {
                 if (!ModifyingDataService.isRun)
-                    if (MsgBox.Show(MsgBoxType.确定和取消, OwnerWindow, "是否删除选中昵称") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除选中昵称") == MessageBoxResult.Yes)
                     {
                         // Removal goes by object reference, so two nicknames with the same text
                         // are handled as separate entries.
@@ -189,7 +189,7 @@ namespace quaravel.WeChat.Pages
             Clear_Nick.Click += delegate
             {
                 if (!ModifyingDataService.isRun)
-                    if (MsgBox.Show(MsgBoxType.确定和取消, OwnerWindow, "是否清空所有昵称") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否清空所有昵称") == MessageBoxResult.Yes)
                     {
                         ModifyingDataService.NickList.Clear();
                         RefAllList();
@@ -220,7 +220,7 @@ namespace quaravel.WeChat.Pages
             Remove_Signatures.Click += delegate
             {
                 if (!ModifyingDataService.isRun)
-                    if (MsgBox.Show(MsgBoxType.确定和取消, OwnerWindow, "是否删除选中个性签名") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除选中个性签名") == MessageBoxResult.Yes)
                     {
                         // Copied for the same reason as with nicknames: the selection is captured
                         // before the source list changes.
@@ -233,7 +233,7 @@ namespace quaravel.WeChat.Pages
             Clear_Signatures.Click += delegate
             {
                 if (!ModifyingDataService.isRun)
-                    if (MsgBox.Show(MsgBoxType.确定和取消, OwnerWindow, "是否删除所有个性签名") == MessageBoxResult.Yes)
+                    if (MsgBox.Show(MsgBoxType.YesNo, OwnerWindow, "是否删除所有个性签名") == MessageBoxResult.Yes)
                     {
                         ModifyingDataService.SignatureList.Clear();
                         RefAllList();
