@@ -57,7 +57,7 @@ namespace quaravel.WeChat.Tests
             ModifyingDataService.AccountList = Accounts("a", "b", "c");
             ModifyingDataService.NickList = Texts("n1", "n2");
             ModifyingDataService.SignatureList = Texts();
-            ModifyingDataService.OtherConfig = new ModifyingDataConfig() { IntervalMin = 0, IntervalMax = 0, NickSelectMod = EnumerationSelectMod.顺序选取 };
+            ModifyingDataService.OtherConfig = new ModifyingDataConfig() { IntervalMin = 0, IntervalMax = 0, NickSelectMod = EnumerationSelectMod.Sequential };
 
             var actions = Run(ModifyingDataService.Start, () => ModifyingDataService.isRun);
 

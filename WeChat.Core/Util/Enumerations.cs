@@ -7,8 +7,6 @@ namespace quaravel.WeChat.Core.Util
     {
         Sequential,
         Random,
-        顺序选取 = Sequential,
-        随机选取 = Random,
     }
 
     /// <summary>

@@ -58,13 +58,13 @@ namespace quaravel.WeChat.Pages
             // changes the other.
             SelectMod_Nick.ItemsSource = new List<SelectedItemBindEnum<EnumerationSelectMod>>(new[]
             {
-                new SelectedItemBindEnum<EnumerationSelectMod>("顺序选取", EnumerationSelectMod.顺序选取),
-                new SelectedItemBindEnum<EnumerationSelectMod>("随机选取", EnumerationSelectMod.随机选取),
+                new SelectedItemBindEnum<EnumerationSelectMod>("顺序选取", EnumerationSelectMod.Sequential),
+                new SelectedItemBindEnum<EnumerationSelectMod>("随机选取", EnumerationSelectMod.Random),
             });
             SelectMod_Signatures.ItemsSource = new List<SelectedItemBindEnum<EnumerationSelectMod>>(new[]
             {
-                new SelectedItemBindEnum<EnumerationSelectMod>("顺序选取", EnumerationSelectMod.顺序选取),
-                new SelectedItemBindEnum<EnumerationSelectMod>("随机选取", EnumerationSelectMod.随机选取),
+                new SelectedItemBindEnum<EnumerationSelectMod>("顺序选取", EnumerationSelectMod.Sequential),
+                new SelectedItemBindEnum<EnumerationSelectMod>("随机选取", EnumerationSelectMod.Random),
             });
             Sex.ItemsSource = new List<SelectedItemBindEnum<EnumerationSex>>(new[]
             {
