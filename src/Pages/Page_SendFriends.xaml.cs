@@ -145,12 +145,12 @@ namespace quaravel.WeChat.Pages
                 {
                     SelectAccountsWindows s = new SelectAccountsWindows();
                     s.Owner = OwnerWindow;//设置父窗体
-                    AccountItem[] selectTbsNumbers;
+                    AccountItem[] selectAccounts;
                     // ShowDialog returns a nullable bool, and the selected accounts are only used
                     // when it is true.
-                    if (s.ShowDialog(out selectTbsNumbers).Value)
+                    if (s.ShowDialog(out selectAccounts).Value)
                     {
-                        List<AccountItem> list = new List<AccountItem>(selectTbsNumbers);
+                        List<AccountItem> list = new List<AccountItem>(selectAccounts);
                         // Drops accounts whose ID is already in the shared list. For example,
                         // existing IDs {1,2} and selected {2,3} add only 3. The check runs only
                         // against the existing list.
