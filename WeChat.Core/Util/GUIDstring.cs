@@ -17,11 +17,6 @@ namespace quaravel.WeChat.Core.Util
             return value?.text;
         }
 
-        public static implicit operator GUIDstring(string text)
-        {
-            return new GUIDstring(text);
-        }
-
         public override string ToString()
         {
             return text;

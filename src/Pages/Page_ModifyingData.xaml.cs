@@ -208,11 +208,10 @@ namespace quaravel.WeChat.Pages
                 if (!ModifyingDataService.isRun)
                 {
                     string str = InputBox.Show(InputBox.InputBoxMode.签名, OwnerWindow, "请输入个性签名");
-                    // The input is wrapped in a GUIDstring and converted back to a string before
-                    // the blank check. Only a non-blank result is added.
-                    if (!string.IsNullOrWhiteSpace((string)new GUIDstring(str)))
+                    // Only non-blank input is added, as with nicknames.
+                    if (!string.IsNullOrWhiteSpace(str))
                     {
-                        ModifyingDataService.SignatureList.Add((GUIDstring)str);
+                        ModifyingDataService.SignatureList.Add(new GUIDstring(str));
                         RefAllList();
                     }
                 }
